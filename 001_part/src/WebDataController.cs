@@ -11,7 +11,7 @@ public class WebDataController : MonoBehaviour
 	public string FileLocation = "http://files.example/Roboto/"; // File Server Location
 	private string VersionKeyFile = "roboto_getCurrentVersionKey_LIVE.php"; // Name of the version key file
 	[Header("Main Scene")]
-	public string NextSceneLevel = "TitleScreen";
+	public string NextSceneLevel = "TitleMenu";
 
 	[Header("Static Web Info")] 
 	public StaticWebInfo[] Items;

@@ -484,7 +484,7 @@ public class LevelSelectController : MonoBehaviour
 		FadeObj.SetActive(true);
 	    iTween.AudioTo(SoundTrack, 0, 1.0f, 0.5f);
 	    // Stops a fade-in that is still running so it cannot fight the fade-out.
-	    iTween.StopByName(gameObject, "FadeTween");
+	    iTween.StopByName(FadeObj, "FadeTween");
         // Waits one frame after the stop before starting the new fade.
         yield return new WaitForSeconds(0);
         iTween.FadeTo(FadeObj, iTween.Hash("alpha", 1.0f, "time", 0.5f));

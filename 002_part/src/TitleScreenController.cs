@@ -103,6 +103,7 @@ public class TitleScreenController : MonoBehaviour
 	public GameObject NoInternetConnectionScreen;
 
 	public SpriteText Text_NetworkErrorMsg;
+	public string PingAddress = "8.8.8.8";
 
 	private bool connected = true;
 
@@ -367,7 +368,7 @@ public class TitleScreenController : MonoBehaviour
 		}
 		// Reachability alone can report a network that does not work, so a ping must also finish
 		// within 2 seconds of game time.
-		Ping ping = new Ping("8.8.8.8");
+		Ping ping = new Ping(PingAddress);
 		float pingStartTime = Time.time;
 		// Time.time stands still while timeScale is 0 (see OnApplicationFocus), so the wait
 		// stretches while the app is unfocused.
@@ -420,7 +421,7 @@ public class TitleScreenController : MonoBehaviour
 		// a scene.
 		iTween.AudioTo(SoundTrack, 0f, 1f, 1f);
 		// Stops the Start fade-in so the two fades do not fight over the overlay's alpha.
-		iTween.StopByName(gameObject, "FadeTween");
+		iTween.StopByName(FadeObj, "FadeTween");
 		yield return new WaitForSeconds(0f);
 		iTween.FadeTo(FadeObj, iTween.Hash("alpha", 1f, "time", 0.7f));
 	}

@@ -195,10 +195,10 @@ namespace UnityEngine
 		public void Play()
 		{
 			isPlaying = true;
-			Host.Record(name + ": sound " + (clip ? clip.name : "") + (loop ? " (loop)" : ""));
+			Host.Record((name + ": sound " + (clip ? clip.name : "")).TrimEnd() + (loop ? " (loop)" : ""));
 		}
 
-		public void PlayOneShot(AudioClip shot) { Host.Record(name + ": sound " + (shot ? shot.name : "")); }
+		public void PlayOneShot(AudioClip shot) { Host.Record((name + ": sound " + (shot ? shot.name : "")).TrimEnd()); }
 	}
 
 	public class AnimationClip : Object

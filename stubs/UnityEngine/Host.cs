@@ -23,6 +23,7 @@ namespace UnityEngine
 		public static int FrameCount;
 
 		internal static List<GameObject> objects = new List<GameObject>();
+		public static IEnumerable<GameObject> Objects { get { return objects; } }
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<Task> pending = new List<Task>();
