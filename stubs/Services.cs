@@ -60,7 +60,7 @@ public static class EtceteraAndroid
 public class EveryPlayController : MonoBehaviour
 {
 	public static EveryPlayController Manager;
-	private bool recording;
+	private static bool recording;
 
 	private void Awake()
 	{
@@ -112,7 +112,7 @@ public class AdMobController : MonoBehaviour
 // unless a test sets it.
 public class UnibillController
 {
-	public static string Answer = "FAILED";
+	internal static string Answer = "FAILED";
 	private static UnibillController me;
 
 	public static UnibillController Me

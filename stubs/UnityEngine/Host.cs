@@ -79,13 +79,13 @@ namespace UnityEngine
 				.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters);
 		}
 
-		// Sets a static field or property by name, e.g. ("Application.platform", "IPhonePlayer").
+		// Sets a public static field or property by name, e.g. ("Application.platform", "IPhonePlayer").
 		public static void Set(string typeAndMember, string value)
 		{
 			int dot = typeAndMember.LastIndexOf('.');
 			string typeName = typeAndMember.Substring(0, dot), member = typeAndMember.Substring(dot + 1);
 			Type type = GameTypes().First(t => t.Name == typeName || t.FullName == typeName);
-			const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+			const BindingFlags flags = BindingFlags.Static | BindingFlags.Public;
 			FieldInfo field = type.GetField(member, flags);
 			if (field != null)
 				field.SetValue(null, Convert(value, field.FieldType));
