@@ -8,7 +8,8 @@
 // STEP     N                    run N frames
 //          Object.field=value   set a component field; before the first frame step, as the
 //                               inspector does, before the scene wakes
-//          Object.Method[(arg)] send that message (arg: number, true/false, an object's name, text)
+//          Object.Method[(arg)] send that message (arg: number, true/false, an object's name, text);
+//                               with several arguments, call that method
 //          press:B / release:B  hold or let go input button B, then run a frame
 //          key:K                press key K for one frame
 //          click:Object         tap the GUI control on that object
@@ -26,6 +27,8 @@ public static class Program
 	{
 		Host.Reset();
 		Run(args);
+		// Closing the game saves PlayerPrefs, as Unity does on quit.
+		PlayerPrefs.Save();
 		if (args.LastOrDefault() != "dump")
 			Dump();
 	}
@@ -126,8 +129,24 @@ public static class Program
 			go.SendMessage(method);
 			return;
 		}
-		string arg = step.Substring(open + 1, step.Length - open - 2);
-		go.SendMessage(method, Argument(arg, method.StartsWith("OnCollision")));
+		string[] args = step.Substring(open + 1, step.Length - open - 2).Split(',');
+		if (args.Length == 1)
+		{
+			go.SendMessage(method, Argument(args[0], method.StartsWith("OnCollision")));
+			return;
+		}
+		// A call with several arguments, such as a tutorial trigger's TutorialPopUp(title, text,
+		// text, image), goes straight to the method; a Material argument is made by that name.
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			MethodInfo m = c.GetType().GetMethod(method);
+			if (m != null && m.GetParameters().Length == args.Length)
+			{
+				m.Invoke(c, m.GetParameters().Select((p, i) => p.ParameterType == typeof(Material) ? new Material { name = args[i] } : Value(args[i], p.ParameterType)).ToArray());
+				return;
+			}
+		}
+		throw new ArgumentException(go.name + " has no method " + method + " with " + args.Length + " arguments");
 	}
 
 	// A message's argument: a number, true/false, an object (as its Collider, or as a Collision for

@@ -34,6 +34,7 @@ public static class Scenes
 		{
 			case "loading":
 				download = Add<WebDataController>(c => c.FileLocation = Server);
+				Hide(((WebDataController)download).FailureNotification);
 				known = "Loading";
 				break;
 			case "data":
@@ -98,6 +99,7 @@ public static class Scenes
 			t.CharactersGirlUp = "GirlUp";
 		});
 		title.gameObject.AddComponent<UIControllerFocus>();
+		Hide(title.NoInternetConnectionScreen, title.LoadingIcon);
 		Panels(title.PanelManager, "Main Panel", "Main Panel Console", "Player Stats Panel", "Option Panel", "Extras Panel", "Tutorial Panel", "Credits Panel", "MoreGames Panel", "You Sure Panel");
 		Panels(title.ExtrasPanelManager, "Main Panel", "Back Panel");
 		foreach (string setting in new[] { "MusicVolume", "CameraDistance" })
@@ -126,6 +128,7 @@ public static class Scenes
 			h.NextWorld = "LevelSelect_W" + Math.Min(world + 1, 3);
 			h.player = player;
 		});
+		Hide(hub.QuitScreen);
 		for (int i = 0; i < hub.LevelDoorSpawnPoints.Length; i++)
 			hub.LevelDoorSpawnPoints[i].position = new Vector3(10 * (i + 1), 0, 0);
 		hub.spawnPointA.transform.position = new Vector3(-5, 0, 0);
@@ -145,8 +148,11 @@ public static class Scenes
 		player.transform.position = new Vector3(0, 2, 0);
 		Add<LevelManager>();
 		LevelController level = Add<LevelController>(l => l.AnimIntro = new AnimationClip { name = "Intro", length = 1.5f });
+		Hide(level.QuitScreen, level.FadeObj, level.ScreenShotContainer, level.ShareScreenShotButton);
 		level.Timer.AddComponent<LevelTimer>().TimeLimit = 120;
 		level.EmergencyTimer.AddComponent<LevelTimer>().TimeLimit = 30;
+		for (int i = 0; i < level.HealthBars.Length; i++)
+			level.HealthBarsSliders[i].transform.parent = level.HealthBars[i].transform;
 		Panels(level.PanelManager, "Intro Panel", "Main Panel", "Tutorial Panel", "Pause Panel", "Pause Panel Console", "Game Over Panel");
 		Targets(level);
 		Add<CloudPlatform>().gameObject.AddComponent<Collider>();
@@ -181,9 +187,8 @@ public static class Scenes
 		UIButton roll = box.gameObject.AddComponent<UIButton>();
 		roll.scriptWithMethodToInvoke = box.gameObject;
 		roll.methodToInvoke = "Roll";
-		foreach (GameObject bonus in box.ListOfBonuses)
-			bonus.SetActive(false);
-		box.ReviewPrompt.SetActive(false);
+		Hide(box.ListOfBonuses);
+		Hide(box.ReviewPrompt);
 		return "ChanceBox";
 	}
 
@@ -203,6 +208,13 @@ public static class Scenes
 			check.GameKey = key;
 		}
 		return "SKATE SHOP";
+	}
+
+	// Objects the scene holds hidden until the code shows them.
+	static void Hide(params GameObject[] objects)
+	{
+		foreach (GameObject go in objects)
+			go.SetActive(false);
 	}
 
 	static GameObject MainCamera()
