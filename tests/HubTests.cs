@@ -47,7 +47,7 @@ public class HubTests : GameTest
 		PlayerPrefs.SetInt("CurrentGun", 1);
 		string set = fireTv ? "C" : "E";
 		string toggle = fireTv ? "key:Menu" : "press:Pause";
-		Run(fireTv ? "SystemInfo.deviceModel=Amazon AFTB" : "Screen.width=1280", "LevelSelect_W1", "Button_Laser" + set + ".position=(5,1,0)", "1", toggle, "release:Pause");
+		Run("SystemInfo.deviceModel=" + (fireTv ? "Amazon AFTB" : "Generic Android Phone"), "LevelSelect_W1", "Button_Laser" + set + ".position=(5,1,0)", "1", toggle, "release:Pause");
 		Assert.Equal(fireTv ? "Pause Panel Console" : "Pause Panel", Panel());
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(new Vector3(5, 1, 0), Obj("GunCursor" + set).transform.position);

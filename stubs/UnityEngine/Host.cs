@@ -63,20 +63,27 @@ namespace UnityEngine
 			foreach (KeyValuePair<FieldInfo, object> start in startValues)
 			{
 				object value = start.Value;
-				if (value is ICollection c && c.Count == 0)
+				if (value is IEnumerable e && !(value is string) && !(value is Array) && !e.GetEnumerator().MoveNext())
 					value = Activator.CreateInstance(value.GetType());
 				start.Key.SetValue(null, value);
 			}
 			SceneBuilder = builder;
 		}
 
-		// The types of the engine stand-in and of every loaded assembly built on it.
+		// The types of the engine stand-in and of every assembly built on it that the loaded ones
+		// reference (the game's scripts load with the first of them).
 		static IEnumerable<Type> GameTypes()
 		{
 			string stubs = typeof(Host).Assembly.GetName().Name;
-			return AppDomain.CurrentDomain.GetAssemblies()
-				.Where(a => a == typeof(Host).Assembly || a.GetReferencedAssemblies().Any(r => r.Name == stubs))
-				.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters);
+			List<Assembly> found = AppDomain.CurrentDomain.GetAssemblies()
+				.Where(a => a.GetReferencedAssemblies().Any(r => r.Name == stubs)).ToList();
+			for (int i = 0; i < found.Count; i++)
+				foreach (AssemblyName name in found[i].GetReferencedAssemblies())
+					if (found.All(a => a.GetName().Name != name.Name) && Assembly.Load(name) is Assembly a
+						&& a.GetReferencedAssemblies().Any(r => r.Name == stubs))
+						found.Add(a);
+			found.Add(typeof(Host).Assembly);
+			return found.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters);
 		}
 
 		// Sets a public static field or property by name, e.g. ("Application.platform", "IPhonePlayer").

@@ -1,0 +1,149 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class BootTests : GameTest
+{
+	const string Loc = "WebDataController.FileLocation=";
+
+	string DataFile { get { return Path.Combine(Dir, "data.dat"); } }
+	int SavedKey() { return BitConverter.ToInt32(File.ReadAllBytes(Path.Combine(Dir, "dataVersion.dat")), 0); }
+
+	// A saved version key and data.dat: none, "corrupt", or packets whose weapons hold only "Local"
+	// (NewWebDataController's packets also carry a resource key).
+	void Save(int key, string data, bool resourceKeys)
+	{
+		Directory.CreateDirectory(Dir);
+		File.WriteAllBytes(Path.Combine(Dir, "dataVersion.dat"), BitConverter.GetBytes(key));
+		if (data == "corrupt")
+			File.WriteAllText(DataFile, "xx");
+		if (data != "saved")
+			return;
+		using (BinaryWriter w = new BinaryWriter(File.Create(DataFile)))
+		{
+			w.Write(7);
+			for (int i = 0; i < 7; i++)
+			{
+				w.Write("file" + i);
+				if (resourceKeys)
+					w.Write("key" + i);
+				w.Write(i == 0 ? "Local|LOCAL|saved|1\n" : "");
+			}
+		}
+	}
+
+	// A copy of the data server with one file replaced, or removed when content is null.
+	string Server(string file, string content)
+	{
+		string dir = Path.Combine(Dir, "server");
+		Directory.CreateDirectory(dir);
+		foreach (string f in Directory.GetFiles(new Uri(ServerFiles).LocalPath))
+			File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+		File.Delete(Path.Combine(dir, file));
+		if (content != null)
+			File.WriteAllText(Path.Combine(dir, file), content);
+		return new Uri(dir + "/").AbsoluteUri;
+	}
+
+	[Fact]
+	public void BootDownloadsSavesParsesAndOpensTitleMenu()
+	{
+		Run("Loading", Loc + ServerFiles, "1");
+		Assert.True(Shown("LoadingScreen"));
+		Assert.False(Shown("FailureNotification"));
+		Do("120");
+		Assert.Equal("TitleMenu", Application.loadedLevelName);
+		Assert.Equal(150, Globals.Items["Laser"].Value);
+		Assert.Equal(ItemType.GIZMO, Globals.Items["Shield"].Type);
+		Assert.Equal(25, Globals.WorldGoldGearRequirement["LevelSelect_W2"]);
+		Assert.Equal(10f, Globals.DropChance["Invincible"]);
+		Assert.Equal("http://moregames.example/", Globals.MoreGamesInternalLink);
+		Assert.NotNull(Globals.MoreGamesInternalImage);
+		Assert.Equal(3, SavedKey());
+		Assert.Contains("Fires a fast beam", File.ReadAllText(DataFile));
+	}
+
+	[Fact]
+	public void BootOfflineShowsErrorAndJumpQuits()
+	{
+		Run("Application.internetReachability=NotReachable", "Loading", Loc + ServerFiles, "2");
+		Assert.True(Shown("FailureNotification"));
+		Assert.False(Shown("LoadingScreen"));
+		Assert.StartsWith("ROBOTO REQUIRES AN INTERNET CONNECTION", Text("Text_FailureMsg"));
+		Do("press:Jump");
+		Assert.True(Host.QuitRequested);
+		Assert.Equal("Loading", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void DataSceneLoadsLocalDataFirstThenRefreshesOutdatedData()
+	{
+		Save(2, "saved", true);
+		Run("Data", "NewWebDataController.FileLocation=" + ServerFiles, "NewWebDataController.ShowOnScreenDebugLog=true", "60");
+		Assert.Equal("LOCAL", Globals.Items["Local"].Name);
+		Assert.Contains("Fires a fast beam", File.ReadAllText(DataFile));
+		Assert.Equal(3, SavedKey());
+		Assert.Equal("http://moregames.example/", Globals.MoreGamesInternalLink);
+		Assert.NotNull(Globals.MoreGamesInternalImage);
+		Assert.True(Shown("Text_OnScreenDebug"));
+		Assert.Contains("Local Data is outdated", Text("Text_OnScreenDebug"));
+	}
+
+	// Local data is used only when the saved key matches the server's and data.dat reads.
+	[Theory]
+	[InlineData(3, "saved", true)]
+	[InlineData(2, "saved", false)]
+	[InlineData(3, null, false)]
+	[InlineData(3, "corrupt", false)]
+	public void BootUsesLocalDataOnlyWhenUpToDateAndReadable(int key, string data, bool local)
+	{
+		Save(key, data, false);
+		Run("Loading", Loc + ServerFiles, "120");
+		Assert.Equal("TitleMenu", Application.loadedLevelName);
+		Assert.Equal(local, Globals.Items.ContainsKey("Local"));
+		Assert.Equal(!local, Globals.Items.ContainsKey("Laser"));
+		Assert.Equal(3, SavedKey());
+		Assert.Contains(local ? "Local|" : "Fires a fast beam", File.ReadAllText(DataFile));
+	}
+
+	[Theory]
+	[InlineData("roboto_getCurrentVersionKey_LIVE.php", null, "ERROR CONNECTING TO THE SERVER", "Version Key download returned with error")]
+	[InlineData("roboto_getCurrentVersionKey_LIVE.php", "v3", "ERROR CONNECTING TO THE SERVER", "Version Key Data Parsed Unsuccessfully")]
+	[InlineData("roboto_getAmmo_LIVE.php", null, "ERROR DOWNLOADING DATA", "Entry: [roboto_getAmmo_LIVE.php,] Downloaded unsuccessfully")]
+	[InlineData("roboto_getGizmos_LIVE.php", "Magnet|Magnet|x|ten|1|1|1.0\n", "ERROR PARSING SERVER DATA", "Error Parsing Data")]
+	[InlineData("moregames.png", null, "ERROR DOWNLOADING DATA", "moregames.png Downloaded unsuccessfully")]
+	public void BootServerFailuresStopWithTheirMessage(string file, string content, string message, string log)
+	{
+		Run("Loading", Loc + Server(file, content), "120");
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.True(Shown("FailureNotification"));
+		Assert.False(Shown("LoadingScreen"));
+		Assert.Contains(message, Text("Text_FailureMsg"));
+		Assert.True(Logged(log));
+	}
+
+	// The timeout keeps the loading screen up, and a later error does not replace its message.
+	[Fact]
+	public void BootTimeoutKeepsLoadingUpAndItsMessage()
+	{
+		Run("Loading", Loc + Server("roboto_getAmmo_LIVE.php", null), "WebDataController.LengthUntilTimeOut=0", "120");
+		Assert.True(Logged("Entry: [roboto_getAmmo_LIVE.php,] Downloaded unsuccessfully"));
+		Assert.True(Shown("FailureNotification"));
+		Assert.True(Shown("LoadingScreen"));
+		Assert.StartsWith("INITIALIZATION IS TAKING LONGER", Text("Text_FailureMsg"));
+	}
+
+	[Theory]
+	[InlineData(null)]
+	[InlineData("corrupt")]
+	public void DataSceneFallsBackToBundledInitialData(string data)
+	{
+		Save(3, data, true);
+		Run("Application.internetReachability=NotReachable", "Data", "2");
+		Assert.Equal("LASER", Globals.Items["Laser"].Name);
+		Assert.Equal(0.15f, Globals.DropChance["TempInventory"]);
+		Assert.Equal(45, Globals.WorldGoldGearRequirement["LevelSelect_W3"]);
+		Assert.False(Globals.Items.ContainsKey("Local"));
+	}
+}
