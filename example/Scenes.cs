@@ -170,7 +170,7 @@ public static class Scenes
 		Add<TutorialScreen>();
 		Add<LoadingIndicator>();
 		Add<DeviceCheck>();
-		Add<DeviceFOV>();
+		Add<DeviceFOV>(d => d.GUICamera = Obj("DeviceFOV.GUICamera").AddComponent<Camera>());
 		Add<DeviceFilter>();
 		Add<ConsleMode>();
 		Add<LocalizeText>(t => t.StringID = "PLAY");

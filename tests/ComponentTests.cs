@@ -128,7 +128,7 @@ public class ComponentTests : GameTest
 	[InlineData("OSXEditor", 800, false, 60f)]
 	public void DeviceFOVPicksBySizeAndPlatform(string platform, int width, bool ortho, float expected)
 	{
-		Run("Application.platform=" + platform, "Screen.width=" + width, "Level1-1", "GUICamera.orthographic=" + ortho,
+		Run("Application.platform=" + platform, "Screen.width=" + width, "Level1-1", "DeviceFOV.GUICamera.orthographic=" + ortho,
 			"DeviceFOV.FOV_iPhone=11", "DeviceFOV.FOV_iPad=12", "DeviceFOV.FOV_Android=13", "DeviceFOV.FOV_AndroidWide=14", "1");
 		Camera camera = Get<DeviceFOV>("DeviceFOV").GUICamera;
 		Assert.Equal(expected, ortho ? camera.orthographicSize : camera.fieldOfView);
