@@ -312,7 +312,7 @@ public static class Scenes
 
 	static bool Wirable(Type t)
 	{
-		return typeof(Object).IsAssignableFrom(t) || t.IsNested && t.IsClass && t.IsSerializable;
+		return typeof(Object).IsAssignableFrom(t) || t.IsNested && t.IsClass && t.IsDefined(typeof(SerializableAttribute), false);
 	}
 
 	static object Make(Type t, string name)

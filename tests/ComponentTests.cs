@@ -106,7 +106,7 @@ public class ComponentTests : GameTest
 		Globals.Items["Laser"] = new WeaponInfo("Laser", "", 100);
 		Run("SKATE SHOP", "2");
 		Assert.True(Shown("ItemList/Laser"));
-		Assert.Single(Host.Objects.Where(g => g.GetComponent<UIListItem>() != null));
+		Assert.Single(Host.Objects, g => g.GetComponent<UIListItem>() != null);
 	}
 
 	[Fact]
