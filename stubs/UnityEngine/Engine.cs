@@ -50,8 +50,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -117,7 +115,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { Send(new[] { this }, methodName, null, false); }
 		public void SendMessage(string methodName, object value) { Send(new[] { this }, methodName, value, true); }
 		public void BroadcastMessage(string methodName) { Send(Subtree(), methodName, null, false); }
-		public void BroadcastMessage(string methodName, object value) { Send(Subtree(), methodName, value, true); }
 
 		static void Send(IEnumerable<GameObject> targets, string methodName, object value, bool hasValue)
 		{
@@ -145,10 +142,7 @@ namespace UnityEngine
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 		public void BroadcastMessage(string methodName) { gameObject.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value) { gameObject.BroadcastMessage(methodName, value); }
 	}
 
 	public partial class Behaviour : Component
@@ -191,7 +185,7 @@ namespace UnityEngine
 		}
 	}
 
-	public partial class Transform : Component, IEnumerable
+	public partial class Transform : Component
 	{
 		Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
@@ -236,7 +230,5 @@ namespace UnityEngine
 			}
 			return t;
 		}
-
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 }
