@@ -46,6 +46,7 @@ public static class Scenes
 				break;
 			case "levelsplash":
 				Add<LevelSplashName>();
+				Add<LevelSplashLoader>();
 				known = "LevelSplash";
 				break;
 			case "chancebox":
@@ -55,6 +56,8 @@ public static class Scenes
 				known = Shop();
 				break;
 			case "admob":
+				// Stands in for the splash off Fire TV; the ad service shows nothing.
+				Add<LevelSplashLoader>();
 				known = "AdMob";
 				break;
 		}
@@ -192,11 +195,14 @@ public static class Scenes
 		return "ChanceBox";
 	}
 
-	// The shop's list: an entry per item it can sell, named by the item's key; entries with no item
-	// data remove themselves.
+	// The shop's way out, and its list: an entry per item it can sell, named by the item's key;
+	// entries with no item data remove themselves.
 	static string Shop()
 	{
 		MainCamera();
+		UIButton exit = Obj("Button_ExitShop").AddComponent<UIButton>();
+		exit.scriptWithMethodToInvoke = Add<SkateShopController>().gameObject;
+		exit.methodToInvoke = "ExitShop";
 		UIScrollList list = Obj("ItemList").AddComponent<UIScrollList>();
 		foreach (string key in new[] { "Laser", "Shotgun", "DoubleLaser", "Bazooka", "Magnet", "Shield", "PermanentMagnet", "MysteryBox" })
 		{

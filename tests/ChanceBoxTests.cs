@@ -104,7 +104,8 @@ public class ChanceBoxTests : GameTest
 	}
 
 	// Button1 and ToMap queue the world's map behind the ad (the splash on Fire TV) and drop the
-	// next-try bonus; with no level behind it, Jump replays the first world.
+	// next-try bonus; with no level behind it, Jump replays the first world after the shop. The
+	// queued scene then loads.
 	[Theory]
 	[InlineData("Globals.WorldMap=3", "press:Button1", "AdMob", "LevelSelect_W3", "SHIP WRECKAGE")]
 	[InlineData("SystemInfo.deviceModel=Amazon AFTB", "ChanceBoxController.ToMap", "LevelSplash", "LevelSelect_W0", "SKATE PARK")]
@@ -116,5 +117,7 @@ public class ChanceBoxTests : GameTest
 		Assert.Equal(queued, Globals.GetString("QueuedScene", ""));
 		Assert.Equal(queuedName, Globals.GetString("QueuedSceneName", ""));
 		Assert.Equal(scene == "SKATE SHOP" ? 2 : 0, PlayerControl.RetryBonusModifier);
+		Do(scene == "SKATE SHOP" ? "click:Button_ExitShop" : "1", "92");
+		Assert.Equal(queued, Application.loadedLevelName);
 	}
 }

@@ -12,6 +12,7 @@ public class HubTests : GameTest
 		Globals.SetString("PrevSceneName", "Level1-3");
 		Run("LevelSelect_W1", "1");
 		Assert.Equal(new Vector3(30, 0, 0), Obj("Player").transform.position);
+		Assert.Equal(1, Globals.WorldMap);
 		Assert.Equal("Main Panel", Panel());
 		Assert.True(Shown("FadeObj"));
 		Assert.False(Shown("QuitScreen"));

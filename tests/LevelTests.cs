@@ -111,26 +111,37 @@ public class LevelTests : GameTest
 		Assert.Equal(owned == 1, Shown("Guns1"));
 	}
 
-	// J21: replay, exit to map and shop each fade out, count an attempt and load their scene; quit.
+	// J21: replay, exit to the current world's map and shop each fade out, count an attempt and
+	// load their scene, then the splash loads the level or the map (the player at the level's
+	// door); quit.
 	[Fact]
 	public void LevelExits()
 	{
 		LevelSelectController.FromLevel = false;
-		Run("Level1-1", "100", "LevelController.ReplayLevel", "1");
+		Globals.SetString("QueuedScene", "Level1-3");
+		Run("Globals.WorldMap=2", "Level1-3", "100", "LevelController.ReplayLevel", "1");
 		Assert.True(Shown("FadeObj"));
 		Assert.True(Get<Renderer>("FadeObj").material.color.a < 0.1f);
 		Do("60");
 		Assert.Equal("LevelSplash", Application.loadedLevelName);
-		Run("Level1-1", "100", "LevelController.ExitLevel", "32");
+		Do("91");
+		Assert.Equal("Level1-3", Application.loadedLevelName);
+		Assert.Equal(2, Globals.WorldMap);
+		Do("100", "LevelController.ExitLevel", "32");
 		Assert.Equal("LevelSplash", Application.loadedLevelName);
-		Assert.Equal("LevelSelect_W0", Globals.GetString("QueuedScene", ""));
+		Assert.Equal("LevelSelect_W2", Globals.GetString("QueuedScene", ""));
 		Assert.True(LevelSelectController.FromLevel);
 		Assert.True(Called("EveryPlayController.Stop()"));
-		Run("Level1-1", "100", "LevelController.Shop", "32");
+		Do("91");
+		Assert.Equal("LevelSelect_W2", Application.loadedLevelName);
+		Assert.Equal(new Vector3(30, 0, 0), Obj("Player").transform.position);
+		Run("Level1-3", "100", "LevelController.Shop", "32");
 		Assert.Equal("SKATE SHOP", Application.loadedLevelName);
-		Assert.Equal("Level1-1", Globals.GetString("QueuedScene", ""));
+		Assert.Equal("Level1-3", Globals.GetString("QueuedScene", ""));
 		Assert.Equal(3, PlayerPrefs.GetInt("TotalAttempts"));
-		Run("Level1-1", "100", "LevelController.Quit");
+		Do("click:Button_ExitShop", "92");
+		Assert.Equal("Level1-3", Application.loadedLevelName);
+		Run("Level1-3", "100", "LevelController.Quit");
 		Assert.True(Host.QuitRequested);
 		Assert.Equal(3, PlayerPrefs.GetInt("TotalAttempts"));
 	}

@@ -140,7 +140,8 @@ public class TitleMenuTests : GameTest
 		Assert.Equal(0.5f, Get<UISlider>("RangeSlider").Value, 4);
 	}
 
-	// Pressed during the fade-in, the fade-out still ends black; the scene loads after a second.
+	// Pressed during the fade-in, the fade-out still ends black; the scene loads after a second, and
+	// the splash (after the shop's way out) then loads the queued one.
 	[Theory]
 	[InlineData(1, "click:Button_Play", "LevelSplash", "Level1-1")]
 	[InlineData(0, "click:Button_Play", "LevelSplash", "LevelSelect_W2")]
@@ -157,6 +158,8 @@ public class TitleMenuTests : GameTest
 		Assert.Equal(scene, Application.loadedLevelName);
 		Assert.Equal(queued, Globals.GetString("QueuedScene", ""));
 		Assert.Equal(0, PlayerPrefs.GetInt("FirstPlay"));
+		Do(scene == "SKATE SHOP" ? "click:Button_ExitShop" : "1", "95");
+		Assert.Equal(queued, Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -270,5 +273,9 @@ public class TitleMenuTests : GameTest
 		Globals.SetString("QueuedScene", queued);
 		Run("LevelSplash", "1");
 		Assert.Equal(label, Text("GUItext"));
+		Do("80");
+		Assert.Equal("LevelSplash", Application.loadedLevelName);
+		Do("12");
+		Assert.Equal(queued, Application.loadedLevelName);
 	}
 }

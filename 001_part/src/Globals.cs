@@ -15,7 +15,7 @@ public static class Globals
 	public static Texture2D MoreGamesInternalImage;
 	public static string MoreGamesInternalLink;
 
-	// World 0..3, the LevelSelect_W scene the map buttons go back to.
+	// World 0..3, the LevelSelect_W scene the map buttons go back to; set as a hub loads.
 	public static int WorldMap;
 
 	private static Dictionary<string, string> strings = new Dictionary<string, string>();

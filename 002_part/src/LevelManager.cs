@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Publishes the scene's player object and camera noise node for the level's components.
+/// Publishes the scene's player object and camera noise node for the level's components; a hub
+/// (LevelSelect_W0..3) also records its world as the current one.
 /// </summary>
 public class LevelManager : MonoBehaviour
 {
@@ -14,5 +15,7 @@ public class LevelManager : MonoBehaviour
 	{
 		player = GameObject.Find("Player");
 		NoiseNode = Noise ? Noise.gameObject : null;
+		if (Application.loadedLevelName.StartsWith("LevelSelect_W"))
+			Globals.WorldMap = int.Parse(Application.loadedLevelName.Substring(13));
 	}
 }
