@@ -13,7 +13,7 @@
 //          press:B / release:B  hold or let go input button B, then run a frame
 //          key:K                press key K for one frame
 //          click:Object         tap the GUI control on that object
-//          dump                 print the active objects, PlayerPrefs and Globals
+//          dump                 print the active objects, PlayerPrefs, Globals and the audio listener
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -181,7 +181,8 @@ public static class Program
 		return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 	}
 
-	// The active objects with what a player would see of them, then PlayerPrefs and Globals.
+	// The active objects with what a player would see of them, then PlayerPrefs, Globals and the
+	// listener's volume and pause.
 	public static void Dump()
 	{
 		Console.WriteLine("== Scene " + Application.loadedLevelName + ", frame " + Host.FrameCount + ", time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
@@ -201,10 +202,24 @@ public static class Program
 				if (c is UIPanelManager manager && manager.CurrentPanel != null)
 					shown.Add("showing " + manager.CurrentPanel.name);
 				if (c is Renderer r && r.material.color.a != 1f)
-					shown.Add("alpha " + r.material.color.a.ToString("0.##", CultureInfo.InvariantCulture));
+					shown.Add("alpha " + Number(r.material.color.a));
+				if (c is Camera cam)
+					shown.Add(cam.orthographic ? "size " + Number(cam.orthographicSize) : "fov " + Number(cam.fieldOfView));
+				if (c is Rigidbody body && body.velocity != new Vector3(0, 0, 0))
+					shown.Add("velocity " + body.velocity);
+				if (c is Collider collider)
+					foreach (Collider other in Host.Objects.Where(g => g != go && g.activeInHierarchy).Select(g => g.GetComponent<Collider>()).Where(o => o != null && Physics.GetIgnoreCollision(collider, o)))
+						shown.Add("ignores collisions with " + other.name);
 			}
-			if (Scenes.Placed.TryGetValue(go, out Vector3 placed) && placed != go.transform.position)
-				shown.Add("at " + go.transform.position);
+			if (Scenes.Placed.TryGetValue(go, out Vector3[] placed))
+			{
+				if (placed[0] != go.transform.position)
+					shown.Add("at " + go.transform.position);
+				if (placed[1] != go.transform.localEulerAngles)
+					shown.Add("rotated " + go.transform.localEulerAngles);
+				if (placed[2] != go.transform.localScale)
+					shown.Add("scale " + go.transform.localScale);
+			}
 			Console.WriteLine("  " + Path(go) + (shown.Count > 0 ? ": " + string.Join(", ", shown) : ""));
 		}
 		Console.WriteLine("== PlayerPrefs");
@@ -216,6 +231,13 @@ public static class Program
 		Console.WriteLine("  DropChance " + string.Join(", ", Globals.DropChance.Select(e => e.Key + "=" + e.Value.ToString(CultureInfo.InvariantCulture))));
 		Console.WriteLine("  MoreGamesInternalLink " + Globals.MoreGamesInternalLink + ", MoreGamesInternalImage " + (Globals.MoreGamesInternalImage == null ? "none" : Globals.MoreGamesInternalImage.width + "x" + Globals.MoreGamesInternalImage.height));
 		Console.WriteLine("  WorldMap " + Globals.WorldMap + ", " + string.Join(", ", new[] { "QueuedScene", "QueuedSceneName", "PrevScene", "PrevSceneName" }.Select(k => k + "=" + Globals.GetString(k, ""))));
+		Console.WriteLine("== AudioListener");
+		Console.WriteLine("  volume " + Number(AudioListener.volume) + ", pause " + AudioListener.pause);
+	}
+
+	static string Number(float value)
+	{
+		return value.ToString("0.##", CultureInfo.InvariantCulture);
 	}
 
 	static string Path(GameObject go)

@@ -12,10 +12,11 @@ using Object = UnityEngine.Object;
 
 public static class Scenes
 {
-	// The local data server (README) and the address the connection test pings.
+	// The local data server (README).
 	public const string Server = "http://127.0.0.1:8000/";
 	public static List<string> Inspector = new List<string>();
-	public static Dictionary<GameObject, Vector3> Placed = new Dictionary<GameObject, Vector3>();
+	// Where the scene put each object: position, rotation and scale.
+	public static Dictionary<GameObject, Vector3[]> Placed = new Dictionary<GameObject, Vector3[]>();
 
 	// Array sizes: enough elements for the indexes the code uses.
 	static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>
@@ -72,7 +73,7 @@ public static class Scenes
 		Inspector.Clear();
 		if (download)
 			StaticItems(download);
-		Placed = Host.Objects.ToDictionary(g => g, g => g.transform.position);
+		Placed = Host.Objects.ToDictionary(g => g, g => new[] { g.transform.position, g.transform.localEulerAngles, g.transform.localScale });
 		return known;
 	}
 
@@ -102,6 +103,7 @@ public static class Scenes
 			t.CharactersGirlUp = "GirlUp";
 		});
 		title.gameObject.AddComponent<UIControllerFocus>();
+		title.Text_NetworkErrorMsg.transform.parent = title.NoInternetConnectionScreen.transform;
 		Hide(title.NoInternetConnectionScreen, title.LoadingIcon);
 		Panels(title.PanelManager, "Main Panel", "Main Panel Console", "Player Stats Panel", "Option Panel", "Extras Panel", "Tutorial Panel", "Credits Panel", "MoreGames Panel", "You Sure Panel");
 		Panels(title.ExtrasPanelManager, "Main Panel", "Back Panel");
@@ -126,7 +128,6 @@ public static class Scenes
 		Add<LevelManager>();
 		LevelSelectController hub = Add<LevelSelectController>(h =>
 		{
-			h.MapName = "World " + world;
 			h.PrevWorld = "LevelSelect_W" + Math.Max(world - 1, 0);
 			h.NextWorld = "LevelSelect_W" + Math.Min(world + 1, 3);
 			h.player = player;
@@ -150,10 +151,14 @@ public static class Scenes
 		GameObject player = Player();
 		player.transform.position = new Vector3(0, 2, 0);
 		Add<LevelManager>();
-		LevelController level = Add<LevelController>(l => l.AnimIntro = new AnimationClip { name = "Intro", length = 1.5f });
+		LevelController level = Add<LevelController>(l =>
+		{
+			l.AnimIntro = new AnimationClip { name = "Intro", length = 1.5f };
+			l.TutorialScreen = Add<TutorialPopUpScreen>(null, "LevelController.TutorialScreen");
+		});
 		Hide(level.QuitScreen, level.FadeObj, level.ScreenShotContainer, level.ShareScreenShotButton);
 		level.Timer.AddComponent<LevelTimer>().TimeLimit = 120;
-		level.EmergencyTimer.AddComponent<LevelTimer>().TimeLimit = 30;
+		level.EmergencyTimer.AddComponent<LevelTimer>().TimeLimit = 150;
 		for (int i = 0; i < level.HealthBars.Length; i++)
 			level.HealthBarsSliders[i].transform.parent = level.HealthBars[i].transform;
 		Panels(level.PanelManager, "Intro Panel", "Main Panel", "Tutorial Panel", "Pause Panel", "Pause Panel Console", "Game Over Panel");
@@ -163,6 +168,9 @@ public static class Scenes
 		coins.Display.Text = "0";
 		coins.gameObject.AddComponent<Animation>();
 		Add<CollideNoise>().gameObject.AddComponent<AudioSource>();
+		GameObject shot = Obj("Shot");
+		shot.tag = "PlayerProjectile";
+		shot.AddComponent<Collider>();
 		Add<Conveyer>();
 		foreach (MonoBehaviour trigger in new MonoBehaviour[] { Add<CullingTrigger>(), Add<CullingTriggerNoExit>() })
 			for (int i = 1; i <= 2; i++)
@@ -211,7 +219,6 @@ public static class Scenes
 			entry.AddComponent<UIListItem>();
 			CheckIfInfoForNewItemIsAvailable check = entry.AddComponent<CheckIfInfoForNewItemIsAvailable>();
 			check.ListManager = list;
-			check.GameKey = key;
 		}
 		return "SKATE SHOP";
 	}
@@ -250,6 +257,7 @@ public static class Scenes
 		return player;
 	}
 
+	// A panel manager starts showing its first panel only.
 	static void Panels(UIPanelManager manager, params string[] names)
 	{
 		foreach (string name in names)
@@ -258,6 +266,7 @@ public static class Scenes
 			panel.AddComponent<UIPanelBase>();
 			panel.transform.parent = manager.transform;
 		}
+		manager.BringIn(names[0]);
 	}
 
 	// Each button and toggle of a controller calls the controller's method for it: the first of

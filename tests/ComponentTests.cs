@@ -68,10 +68,10 @@ public class ComponentTests : GameTest
 		Do("DetectPlayer.OnTriggerEnter(Player)", "DetectPlayer.CameraShake", "1", "DetectPlayer.PlaySound");
 		Assert.Equal(0.75f, LevelController.HealthMeter.Value);
 		Assert.Equal(-1, PlayerControl.HitDirection);
-		Assert.NotEqual(Scenes.Placed[Obj("Noise")], Obj("Noise").transform.position);
+		Assert.NotEqual(Scenes.Placed[Obj("Noise")][0], Obj("Noise").transform.position);
 		Assert.True(Called("DetectPlayer: sound"));
 		Do("30");
-		Assert.Equal(Scenes.Placed[Obj("Noise")], Obj("Noise").transform.position);
+		Assert.Equal(Scenes.Placed[Obj("Noise")][0], Obj("Noise").transform.position);
 	}
 
 	[Fact]
