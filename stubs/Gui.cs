@@ -18,12 +18,10 @@ public struct POINTER_INFO
 		RELEASE
 	}
 
-	public int id;
 	public INPUT_EVENT evt;
 
 	public void Reset(int id)
 	{
-		this.id = id;
 		evt = INPUT_EVENT.NO_CHANGE;
 	}
 }

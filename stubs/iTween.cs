@@ -10,13 +10,6 @@ public class iTween : MonoBehaviour
 	// Accepted and ignored: every tween eases linearly.
 	public enum EaseType
 	{
-		easeInQuad,
-		easeOutQuad,
-		easeInOutQuad,
-		easeInExpo,
-		easeOutExpo,
-		easeInOutExpo,
-		linear
 	}
 
 	private enum Kind

@@ -81,8 +81,9 @@ public class ChanceBoxTests : GameTest
 		PlayerPrefs.SetInt("hasRated", rated);
 		Roll(1);
 		Assert.False(Shown("ReviewPrompt"));
-		Assert.True(PlayerPrefs.HasKey("LastReviewPrompt"));
-		if (last != null)
+		if (last == null)
+			Assert.True(PlayerPrefs.HasKey("LastReviewPrompt"));
+		else
 			Assert.Equal(last, PlayerPrefs.GetString("LastReviewPrompt"));
 	}
 

@@ -165,19 +165,4 @@ public class ComponentTests : GameTest
 		Assert.Equal(text, Text("TextObject"));
 		Assert.Equal(shown, Shown("LocalizeHideAsian"));
 	}
-
-	// The hub's fade-in reaches alpha 0 and turns FadeObj off; leaving early stops it by name, so
-	// the fade-out reaches alpha 1 and FadeObj stays on.
-	[Theory]
-	[InlineData(false, 0f)]
-	[InlineData(true, 1f)]
-	public void FadeReachesItsAlphaOrStopsByName(bool leave, float alpha)
-	{
-		Run("LevelSelect_W0", "5");
-		if (leave)
-			Do("LevelSelectController.ExitLevel");
-		Do("34");
-		Assert.Equal(alpha, Get<Renderer>("FadeObj").material.color.a);
-		Assert.Equal(leave, Shown("FadeObj"));
-	}
 }

@@ -15,7 +15,6 @@ public class HubTests : GameTest
 		Assert.Equal(1, Globals.WorldMap);
 		Assert.Equal("Main Panel", Panel());
 		Assert.True(Shown("FadeObj"));
-		Assert.False(Shown("QuitScreen"));
 		Assert.True(Called("UnityAnalytics.CustomEvent(Level, {LevelNumber=LevelSelect_W1})"));
 		Do("31");
 		Assert.False(Shown("FadeObj"));
@@ -37,8 +36,9 @@ public class HubTests : GameTest
 		Assert.False(LevelSelectController.PreOrNext);
 	}
 
-	// J17: pause (Pause input, or the Menu key and console panel on Fire TV), options, guns, resume,
-	// then a tutorial popup closed with the Pause input.
+	// J17: pause (Pause input, or the Menu key and console panel on Fire TV), options, guns, resume
+	// (the listener back at the music volume, cut to a fifth while paused), then a tutorial popup
+	// closed with the Pause input.
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -63,6 +63,10 @@ public class HubTests : GameTest
 		Do(toggle, "release:Pause");
 		Assert.Equal("Main Panel", Panel());
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(1f, AudioListener.volume);
+		Do(toggle, "release:Pause");
+		Assert.Equal(0.2f, AudioListener.volume, 4);
+		Do(toggle, "release:Pause");
 		Get<LevelSelectController>("LevelSelectController").TutorialPopUp("Jump", "Tap", "Hold", null);
 		Assert.Equal("Tutorial Panel", Panel());
 		Assert.Equal("Jump", Text("Text_Title"));

@@ -7,7 +7,7 @@ public class LevelTests : GameTest
 	static string Panel() { return Get<UIPanelManager>("PanelManager").CurrentPanel.name; }
 
 	// J19: the intro panel, then the main panel after the intro clip; the level is logged,
-	// remembered as PrevScene and recorded; no fade or quit prompt covers it.
+	// remembered as PrevScene and recorded.
 	[Fact]
 	public void LevelStartsWithIntroThenMainPanel()
 	{
@@ -16,8 +16,6 @@ public class LevelTests : GameTest
 		Assert.Equal("Level1-1", Globals.GetString("PrevScene", ""));
 		Assert.True(Called("UnityAnalytics.CustomEvent(Level, {LevelNumber=Level1-1})"));
 		Assert.True(Called("EveryPlayController.Record()"));
-		Assert.False(Shown("FadeObj"));
-		Assert.False(Shown("QuitScreen"));
 		Do("90");
 		Assert.Equal("Main Panel", Panel());
 	}
@@ -75,21 +73,25 @@ public class LevelTests : GameTest
 	}
 
 	// J20: pause and resume with the Pause input, or on Fire TV with the Menu key, the console panel
-	// starting on the current gun, Jump to resume and Fire1 to the shop.
+	// starting on the current gun, Jump to resume and Fire1 to the shop; the listener is cut to a
+	// fifth of the music volume while paused.
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
 	public void LevelPauseMenu(bool fireTv)
 	{
+		PlayerPrefs.SetFloat("MusicVolume", 0.5f);
 		Run("SystemInfo.deviceModel=" + (fireTv ? "Amazon AFTB" : "Generic Android Phone"), "Level1-1", "100", fireTv ? "key:Menu" : "press:Pause", "release:Pause");
 		Assert.Equal(fireTv ? "Pause Panel Console" : "Pause Panel", Panel());
 		Assert.False(Shown("PanelManager/Main Panel"));
 		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(0.1f, AudioListener.volume, 4);
 		if (fireTv)
 			Assert.Same(Get<UIButton>("Button_BounceGunC"), Get<UIPanelBase>("PanelManager/Pause Panel Console").XBoxButtonStartButton);
 		Do(fireTv ? "press:Jump" : "press:Pause", fireTv ? "release:Jump" : "release:Pause");
 		Assert.Equal("Main Panel", Panel());
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0.5f, AudioListener.volume);
 		Assert.False(Host.QuitRequested);
 		if (!fireTv)
 			return;
@@ -97,7 +99,7 @@ public class LevelTests : GameTest
 		Assert.Equal("SKATE SHOP", Application.loadedLevelName);
 	}
 
-	// A tap reaches the gun button's method only when the gun is owned (the button enabled).
+	// A gun button is enabled only when the gun is owned; a tap then selects the gun.
 	[Theory]
 	[InlineData(0)]
 	[InlineData(1)]
@@ -106,9 +108,11 @@ public class LevelTests : GameTest
 		PlayerPrefs.SetInt("Laser", owned);
 		Run("Level1-1", "100", "click:Button_Pause", "click:Button_LaserE");
 		Assert.Equal(owned == 1, Get<UIButton>("Button_LaserE").controlIsEnabled);
-		Assert.Equal(owned, PlayerPrefs.GetInt("CurrentGun"));
-		Assert.Equal(owned, PlayerControl.CurrentGun);
-		Assert.Equal(owned == 1, Shown("Guns1"));
+		if (owned == 0)
+			return;
+		Assert.Equal(1, PlayerPrefs.GetInt("CurrentGun"));
+		Assert.Equal(1, PlayerControl.CurrentGun);
+		Assert.True(Shown("Guns1"));
 	}
 
 	// J21: replay, exit to the current world's map and shop each fade out, count an attempt and

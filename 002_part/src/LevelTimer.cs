@@ -7,7 +7,6 @@ using UnityEngine;
 public class LevelTimer : MonoBehaviour
 {
 	public float TimeLimit = 60;
-	public SpriteText Display;
 
 	private float timeLeft;
 	private bool stopped;
@@ -15,7 +14,6 @@ public class LevelTimer : MonoBehaviour
 	public void Start()
 	{
 		timeLeft = TimeLimit;
-		Show();
 	}
 
 	public void Update()
@@ -25,22 +23,13 @@ public class LevelTimer : MonoBehaviour
 		timeLeft -= Time.deltaTime;
 		if (timeLeft <= 0)
 		{
-			timeLeft = 0;
 			stopped = true;
 			LevelController.Manager.TimerUp();
 		}
-		Show();
 	}
 
 	public void StopTimer()
 	{
 		stopped = true;
-	}
-
-	// Whole seconds left, rounded up.
-	private void Show()
-	{
-		if (Display)
-			Display.Text = "" + (int)System.Math.Ceiling(timeLeft);
 	}
 }

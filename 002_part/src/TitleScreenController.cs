@@ -103,6 +103,7 @@ public class TitleScreenController : MonoBehaviour
 	public GameObject NoInternetConnectionScreen;
 
 	public SpriteText Text_NetworkErrorMsg;
+
 	public string PingAddress = "8.8.8.8";
 
 	private bool connected = true;

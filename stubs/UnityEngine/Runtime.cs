@@ -224,7 +224,7 @@ namespace UnityEngine
 
 		public bool isDone { get { return download.IsCompleted; } }
 		public string error { get { return isDone ? failure : null; } }
-		public byte[] bytes { get { return isDone ? download.Result : new byte[0]; } }
+		private byte[] bytes { get { return isDone ? download.Result : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
 		public Texture2D texture { get { return Texture2D.Decode(bytes); } }
 	}
