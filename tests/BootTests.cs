@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -123,15 +126,33 @@ public class BootTests : GameTest
 		Assert.True(Logged(log));
 	}
 
-	// The timeout keeps the loading screen up, and a later error does not replace its message.
+	// The timeout shows while a request is open and keeps the loading screen up, and the error
+	// when the server drops the request 3 s later does not replace its message.
 	[Fact]
 	public void BootTimeoutKeepsLoadingUpAndItsMessage()
 	{
-		Run("Loading", Loc + Server("roboto_getAmmo_LIVE.php", null), "WebDataController.LengthUntilTimeOut=0", "120");
-		Assert.True(Logged("Entry: [roboto_getAmmo_LIVE.php,] Downloaded unsuccessfully"));
+		using TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		Task held = Task.Run(async () =>
+		{
+			using (TcpClient c = await listener.AcceptTcpClientAsync())
+			{
+				await Task.Delay(3000);
+				listener.Stop();
+			}
+		});
+		Run("Loading", Loc + "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/", "WebDataController.NumberOfDownloadAttempts=1", "WebDataController.LengthUntilTimeOut=1", "2");
+		Assert.False(held.IsCompleted);
 		Assert.True(Shown("FailureNotification"));
 		Assert.True(Shown("LoadingScreen"));
 		Assert.StartsWith("INITIALIZATION IS TAKING LONGER", Text("Text_FailureMsg"));
+		Do("60");
+		Assert.True(held.IsCompleted);
+		Assert.True(Logged("Version Key download returned with error"));
+		Assert.True(Shown("LoadingScreen"));
+		Assert.StartsWith("INITIALIZATION IS TAKING LONGER", Text("Text_FailureMsg"));
+		Do("press:Jump");
+		Assert.True(Host.QuitRequested);
 	}
 
 	[Theory]

@@ -145,13 +145,20 @@ namespace UnityEngine
 				levelToLoad = null;
 				LoadScene(name);
 			}
-			// A frame lasts 1/60 s, or as long as the downloads and pings in flight take to finish.
+			// A frame lasts 1/60 s, or as long as the downloads and pings in flight take to finish, but
+			// no longer than until the next invoke or WaitForSeconds is due; those still running stay
+			// in flight.
 			double seconds = 1.0 / 60;
 			if (pending.Count > 0)
 			{
+				double due = invokes.Select(inv => inv.time)
+					.Concat(coroutines.Select(co => co.wait is WaitForSeconds w ? co.waitStart + w.seconds : double.MaxValue))
+					.DefaultIfEmpty(double.MaxValue).Min();
+				double wait = Time.timeScale > 0 ? Math.Clamp((due - Time.now) / Time.timeScale, 0, 60) : 60;
 				Stopwatch watch = Stopwatch.StartNew();
-				Task.WaitAll(pending.ToArray(), TimeSpan.FromSeconds(60));
-				pending.Clear();
+				if (!Task.WaitAll(pending.ToArray(), TimeSpan.FromSeconds(wait)))
+					seconds = Math.Max(seconds, wait);
+				pending.RemoveAll(t => t.IsCompleted);
 				seconds = Math.Max(seconds, watch.Elapsed.TotalSeconds);
 			}
 			FrameCount++;
