@@ -79,18 +79,23 @@ public class BootTests : GameTest
 		Assert.Equal("Loading", Application.loadedLevelName);
 	}
 
-	[Fact]
-	public void DataSceneLoadsLocalDataFirstThenRefreshesOutdatedData()
+	// Local data (or the bundled data when data.dat is missing or corrupt) loads first; outdated,
+	// missing or corrupt data is then downloaded again and saved.
+	[Theory]
+	[InlineData(2, "saved", "Local Data is outdated")]
+	[InlineData(3, null, "Local Data File missing")]
+	[InlineData(3, "corrupt", "Local Data File was corrupted")]
+	public void DataSceneLoadsLocalDataFirstThenRefreshesIt(int key, string data, string log)
 	{
-		Save(2, "saved", true);
+		Save(key, data, true);
 		Run("Data", "NewWebDataController.FileLocation=" + ServerFiles, "NewWebDataController.ShowOnScreenDebugLog=true", "60");
-		Assert.Equal("LOCAL", Globals.Items["Local"].Name);
+		Assert.Equal(data == "saved", Globals.Items.ContainsKey("Local"));
 		Assert.Contains("Fires a fast beam", File.ReadAllText(DataFile));
 		Assert.Equal(3, SavedKey());
 		Assert.Equal("http://moregames.example/", Globals.MoreGamesInternalLink);
 		Assert.NotNull(Globals.MoreGamesInternalImage);
 		Assert.True(Shown("Text_OnScreenDebug"));
-		Assert.Contains("Local Data is outdated", Text("Text_OnScreenDebug"));
+		Assert.Contains(log, Text("Text_OnScreenDebug"));
 	}
 
 	// Local data is used only when the saved key matches the server's and data.dat reads.
