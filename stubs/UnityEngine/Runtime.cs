@@ -189,7 +189,8 @@ namespace UnityEngine
 	}
 
 	// A real GET: http and https through HttpClient, file:// from disk. The host waits for it
-	// before the next frame, and the frame lasts as long as the download took.
+	// before the next frame, until the next invoke or timed wait is due, and the frame lasts as
+	// long as it waited.
 	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
