@@ -223,9 +223,8 @@ namespace UnityEngine
 	// A box around the object's position.
 	public class Collider : Component
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
-		public Bounds bounds { get { return new Bounds(transform.position + center, size); } }
+		public Bounds bounds { get { return new Bounds(transform.position, size); } }
 	}
 
 	public class Collision
