@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -49,9 +50,13 @@ public class BootTests : GameTest
 		return new Uri(dir + "/").AbsoluteUri;
 	}
 
-	[Fact]
-	public void BootDownloadsSavesParsesAndOpensTitleMenu()
+	// The server's decimals use a dot, whatever the device's language.
+	[Theory]
+	[InlineData("")]
+	[InlineData("de-DE")]
+	public void BootDownloadsSavesParsesAndOpensTitleMenu(string culture)
 	{
+		CultureInfo.CurrentCulture = new CultureInfo(culture);
 		Run("Loading", Loc + ServerFiles, "1");
 		Assert.True(Shown("LoadingScreen"));
 		Assert.False(Shown("FailureNotification"));
@@ -61,6 +66,7 @@ public class BootTests : GameTest
 		Assert.Equal(ItemType.GIZMO, Globals.Items["Shield"].Type);
 		Assert.Equal(25, Globals.WorldGoldGearRequirement["LevelSelect_W2"]);
 		Assert.Equal(10f, Globals.DropChance["Invincible"]);
+		Assert.Equal(1.5f, ((GizmoInfo)Globals.Items["Magnet"]).FloatValue);
 		Assert.Equal("http://moregames.example/", Globals.MoreGamesInternalLink);
 		Assert.NotNull(Globals.MoreGamesInternalImage);
 		Assert.Equal(3, SavedKey());
@@ -115,24 +121,27 @@ public class BootTests : GameTest
 		Assert.Contains(local ? "Local|" : "Fires a fast beam", File.ReadAllText(DataFile));
 	}
 
+	// Outdated local data (key 2): the server's key 3 is kept only once its data is saved.
 	[Theory]
-	[InlineData("roboto_getCurrentVersionKey_LIVE.php", null, "ERROR CONNECTING TO THE SERVER", "Version Key download returned with error")]
-	[InlineData("roboto_getCurrentVersionKey_LIVE.php", "v3", "ERROR CONNECTING TO THE SERVER", "Version Key Data Parsed Unsuccessfully")]
-	[InlineData("roboto_getAmmo_LIVE.php", null, "ERROR DOWNLOADING DATA", "Entry: [roboto_getAmmo_LIVE.php,] Downloaded unsuccessfully")]
-	[InlineData("roboto_getGizmos_LIVE.php", "Magnet|Magnet|x|ten|1|1|1.0\n", "ERROR PARSING SERVER DATA", "Error Parsing Data")]
-	[InlineData("moregames.png", null, "ERROR DOWNLOADING DATA", "moregames.png Downloaded unsuccessfully")]
-	public void BootServerFailuresStopWithTheirMessage(string file, string content, string message, string log)
+	[InlineData("roboto_getCurrentVersionKey_LIVE.php", null, "ERROR CONNECTING TO THE SERVER", "Version Key download returned with error", 2)]
+	[InlineData("roboto_getCurrentVersionKey_LIVE.php", "v3", "ERROR CONNECTING TO THE SERVER", "Version Key Data Parsed Unsuccessfully", 2)]
+	[InlineData("roboto_getAmmo_LIVE.php", null, "ERROR DOWNLOADING DATA", "Entry: [roboto_getAmmo_LIVE.php,] Downloaded unsuccessfully", 2)]
+	[InlineData("roboto_getGizmos_LIVE.php", "Magnet|Magnet|x|ten|1|1|1.0\n", "ERROR PARSING SERVER DATA", "Error Parsing Data", 3)]
+	[InlineData("moregames.png", null, "ERROR DOWNLOADING DATA", "moregames.png Downloaded unsuccessfully", 3)]
+	public void BootServerFailuresStopWithTheirMessage(string file, string content, string message, string log, int key)
 	{
+		Save(2, "saved", false);
 		Run("Loading", Loc + Server(file, content), "120");
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Assert.True(Shown("FailureNotification"));
 		Assert.False(Shown("LoadingScreen"));
 		Assert.Contains(message, Text("Text_FailureMsg"));
 		Assert.True(Logged(log));
+		Assert.Equal(key, SavedKey());
 	}
 
-	// The timeout shows while a request is open and keeps the loading screen up, and the error
-	// when the server drops the request 3 s later does not replace its message.
+	// The timeout shows while a request is open and keeps the loading screen up; the error when
+	// the server drops the request 3 s later replaces its message and dismisses the loading screen.
 	[Fact]
 	public void BootTimeoutKeepsLoadingUpAndItsMessage()
 	{
@@ -154,17 +163,18 @@ public class BootTests : GameTest
 		Do("60");
 		Assert.True(held.IsCompleted);
 		Assert.True(Logged("Version Key download returned with error"));
-		Assert.True(Shown("LoadingScreen"));
-		Assert.StartsWith("INITIALIZATION IS TAKING LONGER", Text("Text_FailureMsg"));
+		Assert.False(Shown("LoadingScreen"));
+		Assert.StartsWith("THERE WAS AN ERROR CONNECTING TO THE SERVER", Text("Text_FailureMsg"));
 		Do("press:Jump");
 		Assert.True(Host.QuitRequested);
 	}
 
 	[Theory]
-	[InlineData(null)]
-	[InlineData("corrupt")]
-	public void DataSceneFallsBackToBundledInitialData(string data)
+	[InlineData(null, "")]
+	[InlineData("corrupt", "de-DE")]
+	public void DataSceneFallsBackToBundledInitialData(string data, string culture)
 	{
+		CultureInfo.CurrentCulture = new CultureInfo(culture);
 		Save(3, data, true);
 		Run("Application.internetReachability=NotReachable", "Data", "2");
 		Assert.Equal("LASER", Globals.Items["Laser"].Name);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -12,6 +13,7 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	protected readonly string Dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+	readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
 	protected GameTest()
 	{
@@ -23,6 +25,7 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
+		CultureInfo.CurrentCulture = culture;
 		if (Directory.Exists(Dir))
 			Directory.Delete(Dir, true);
 	}

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using System.IO;
 
 public class NewWebDataController : MonoBehaviour 
@@ -200,7 +201,7 @@ public class NewWebDataController : MonoBehaviour
 				// get a row in the entire set
 				string[] itemData = items[i].Split('|');
 				// read the itemIDName in
-				Globals.Items[itemData[0]] = new GizmoInfo(itemData[1], itemData[2], int.Parse(itemData[3]), int.Parse(itemData[4]), int.Parse(itemData[5]), float.Parse(itemData[6]));
+				Globals.Items[itemData[0]] = new GizmoInfo(itemData[1], itemData[2], int.Parse(itemData[3]), int.Parse(itemData[4]), int.Parse(itemData[5]), float.Parse(itemData[6], CultureInfo.InvariantCulture));
 			}
 			
 			dataSection = WD.data[2].dataString;
@@ -257,7 +258,7 @@ public class NewWebDataController : MonoBehaviour
 				// get a row in the entire set
 				string[] rouletteItemValue = items[i].Split('|');
 				// read the key in and store it in the dictionary
-				Globals.DropChance[rouletteItemValue[0]] = float.Parse(rouletteItemValue[1]);
+				Globals.DropChance[rouletteItemValue[0]] = float.Parse(rouletteItemValue[1], CultureInfo.InvariantCulture);
 			}
 			
 			ConsoleLog("Successfully Parsed Data");
@@ -400,6 +401,9 @@ public class NewWebDataController : MonoBehaviour
 			
 			// save the new VersionKey into the data file.
 			SaveLocalVersionKey();
+			
+			// parse the new data so that this session uses it too
+			ParseLoadedData();
 		}
 		
 		#endregion

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 public class WebDataController : MonoBehaviour
@@ -88,7 +89,7 @@ public class WebDataController : MonoBehaviour
 			{
 				subdata = data[i].Split ('|');
 				// Rows are key|text|text|int|int|int|float.
-				Globals.Items[subdata[0]] = new GizmoInfo(subdata[1], subdata[2], int.Parse(subdata[3]), int.Parse(subdata[4]), int.Parse(subdata[5]), float.Parse(subdata[6]));
+				Globals.Items[subdata[0]] = new GizmoInfo(subdata[1], subdata[2], int.Parse(subdata[3]), int.Parse(subdata[4]), int.Parse(subdata[5]), float.Parse(subdata[6], CultureInfo.InvariantCulture));
 			}
 
 			// Parse Ammo
@@ -136,7 +137,7 @@ public class WebDataController : MonoBehaviour
 			{
 				subdata = data[i].Split ('|');
 				// Rows are key|float.
-				Globals.DropChance[subdata[0]] = float.Parse (subdata[1]);
+				Globals.DropChance[subdata[0]] = float.Parse (subdata[1], CultureInfo.InvariantCulture);
 			}
 			
 			// Shows Contents of the Dictionaries at a per item level.
@@ -248,12 +249,6 @@ public class WebDataController : MonoBehaviour
 		{
 			ConsoleLog("Local Data is outdated; New Data will now be Downloaded");
 			
-			// The key is stored before the download finishes. On a later run a matching key sends
-			// startup to LoadLocalData, and only a missing or unreadable data.dat falls back to a
-			// fresh download.
-			localVersionKey = onlineVersionKey;
-			SaveLocalVersionKey();
-			
 			yield return StartCoroutine("DownloadAndSaveNewData");
 			
 			if (!dataDownloadedSuccessfully)
@@ -261,6 +256,11 @@ public class WebDataController : MonoBehaviour
 				InitializationError("THERE WAS AN ERROR DOWNLOADING DATA FROM THE SERVER.\nPLEASE VERIFY THAT YOU HAVE A WORKING INTERNET CONNECTION.", true);
 				yield break;
 			}
+			
+			// The key is stored only once the new data is saved, so a download that fails or is cut
+			// short is made again on the next run.
+			localVersionKey = onlineVersionKey;
+			SaveLocalVersionKey();
 		}
 		
 		ParseLoadedData();
@@ -532,8 +532,8 @@ public class WebDataController : MonoBehaviour
 	
 	private void InitializationError(string msg, bool dismissLoadingIcon)
 	{
-		// Only the first message is ever shown. A later error, including the timeout, is ignored
-		// once one is displayed.
+		// Once an error that dismisses the loading icon is shown, later ones, including the
+		// timeout, are ignored. The timeout's notice gives way to a later error.
 		if (errorAlreadyBeingDisplayed)
 			return;
 		
@@ -542,7 +542,7 @@ public class WebDataController : MonoBehaviour
 		FailureNotification.SetActive(true);
 		
 		Text_FailureMsg.Text = msg;
-		errorAlreadyBeingDisplayed = true;
+		errorAlreadyBeingDisplayed = dismissLoadingIcon;
 	}
 	
 	private void LoadingFinished()
@@ -554,8 +554,8 @@ public class WebDataController : MonoBehaviour
 	
 	private void TimeOut()
 	{
-		// false keeps the loading screen up, since the startup coroutine may still be running. It
-		// also blocks any later error text from replacing this one.
+		// false keeps the loading screen up, since the startup coroutine may still be running, and
+		// lets a later error replace this text.
 		InitializationError("INITIALIZATION IS TAKING LONGER THAN EXPECTED.\nPLEASE VERIFY THAT YOU HAVE A WORKING INTERNET CONNECTION.", false);
 	}
 	
