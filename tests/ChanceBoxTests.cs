@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -51,7 +52,7 @@ public class ChanceBoxTests : GameTest
 	[Fact]
 	public void ReviewPromptAnswers()
 	{
-		PlayerPrefs.SetString("LastReviewPrompt", DateTime.Now.AddDays(-3).ToString());
+		PlayerPrefs.SetString("LastReviewPrompt", DateTime.Now.AddDays(-3).ToString(CultureInfo.InvariantCulture));
 		Roll(1);
 		Assert.True(Shown("ReviewPrompt"));
 		Do("ChanceBoxController.Rate");
@@ -75,7 +76,7 @@ public class ChanceBoxTests : GameTest
 	[InlineData(3, 1)]
 	public void ReviewPromptWaitsTwoDays(int? daysAgo, int rated)
 	{
-		string last = daysAgo == null ? null : DateTime.Now.AddDays(-daysAgo.Value).ToString();
+		string last = daysAgo == null ? null : DateTime.Now.AddDays(-daysAgo.Value).ToString(CultureInfo.InvariantCulture);
 		if (last != null)
 			PlayerPrefs.SetString("LastReviewPrompt", last);
 		PlayerPrefs.SetInt("hasRated", rated);

@@ -37,8 +37,8 @@ public class HubTests : GameTest
 	}
 
 	// J17: pause (Pause input, or the Menu key and console panel on Fire TV), options, guns, resume
-	// (the listener back at the music volume, cut to a fifth while paused), then a tutorial popup
-	// closed with the Pause input.
+	// (the listener back at the music volume, cut to a fifth while paused; regaining focus keeps
+	// the pause), then a tutorial popup closed with the Pause input.
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -50,6 +50,7 @@ public class HubTests : GameTest
 		string toggle = fireTv ? "key:Menu" : "press:Pause";
 		Run("SystemInfo.deviceModel=" + (fireTv ? "Amazon AFTB" : "Generic Android Phone"), "LevelSelect_W1", "Button_Laser" + set + ".position=(5,1,0)", "1", toggle, "release:Pause");
 		Assert.Equal(fireTv ? "Pause Panel Console" : "Pause Panel", Panel());
+		Do("LevelSelectController.OnApplicationFocus(false)", "LevelSelectController.OnApplicationFocus(true)");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(new Vector3(5, 1, 0), Obj("GunCursor" + set).transform.position);
 		Assert.True(Get<UIButton>("Button_Laser" + set).controlIsEnabled);

@@ -53,7 +53,7 @@ public class TitleMenuTests : GameTest
 		Run("TitleMenu", "1", T + "ToExtras", T + "ToCredits");
 		Assert.Equal("Credits Panel", Panel());
 		Assert.True(Called("Characters: animation BothDown"));
-		Do("press:Button1", "release:Button1");
+		Do("press:Button1", "2", "release:Button1");
 		Assert.Equal("Extras Panel", Panel());
 		Assert.Equal("Back Panel", Get<UIPanelManager>("ExtrasPanelManager").CurrentPanel.name);
 		Assert.True(Called("Sound_BackButton: sound"));

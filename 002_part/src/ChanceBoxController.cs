@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Shows a spinning box after a level, then awards one of six bonuses at random and may show the
@@ -153,7 +154,7 @@ public class ChanceBoxController : MonoBehaviour
 		GetComponent<UIButton>().controlIsEnabled = false;
 		Rolling = true;
 		VisualObject.GetComponent<Animation>().Play("BlockHit");
-		VisualObject.GetComponent<Animation>().Play("Rolling");
+		VisualObject.GetComponent<Animation>().PlayQueued("Rolling");
 		GetComponent<AudioSource>().loop = true;
 		GetComponent<AudioSource>().clip = ChanceSounds[0];
 		GetComponent<AudioSource>().Play();
@@ -333,16 +334,16 @@ public class ChanceBoxController : MonoBehaviour
 		if(!PlayerPrefs.HasKey("LastReviewPrompt"))
 		{
 			// First deploy
-			PlayerPrefs.SetString("LastReviewPrompt", System.DateTime.Now.ToString());
+			PlayerPrefs.SetString("LastReviewPrompt", System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
 			return false;
 		}
 		
-		// The time is saved and read back in the device's local format.
-		System.DateTime lastPrompt = System.DateTime.Parse(PlayerPrefs.GetString("LastReviewPrompt"));
+		// The time is saved and read back in one format, whatever the device's language.
+		System.DateTime lastPrompt = System.DateTime.Parse(PlayerPrefs.GetString("LastReviewPrompt"), CultureInfo.InvariantCulture);
 		System.TimeSpan span = System.DateTime.Now - lastPrompt;
 		if(span.TotalDays>2f)
 		{
-			PlayerPrefs.SetString("LastReviewPrompt", System.DateTime.Now.ToString());
+			PlayerPrefs.SetString("LastReviewPrompt", System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
 			return true;
 		}
 		

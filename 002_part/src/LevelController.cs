@@ -257,6 +257,7 @@ public class LevelController : MonoBehaviour
         RenderTexture.active = ScreenTexture;
 
         // GET TEXTURE OF WHAT IS BEING SEEN AT END OF THE FRAME
+        Destroy(texture_ActionShot);
         texture_ActionShot = new Texture2D(ScreenTexture.width, ScreenTexture.height, TextureFormat.RGB24, false);
         // ReadPixels copies from RenderTexture.active, which is set to ScreenTexture just above.
         // The Texture2D is sized to that render texture, so the copy covers it exactly.
@@ -646,8 +647,8 @@ public class LevelController : MonoBehaviour
         SetGunButtons();
         // Without this swap, the next Pause press would try to pause again instead of resuming.
         pauseButton = Button_Resume_FromPause;
-        // While paused, the volume is cut to 20% of the saved music volume. Resume and CancelExit
-        // restore it to 100% of that value.
+        // While paused, the volume is cut to 20% of the saved music volume. Resume restores it to
+        // 100% of that value, and so does CancelExit unless the game is still paused.
         AudioListener.volume = 0.2f * PlayerPrefs.GetFloat("MusicVolume");
     }
 
@@ -990,7 +991,7 @@ public class LevelController : MonoBehaviour
             Time.timeScale = 1f;
         QuitScreen.SetActive(false);
         Sound_BackButton.Play();
-        AudioListener.volume = 1f * PlayerPrefs.GetFloat("MusicVolume");
+        AudioListener.volume = (gamePaused ? 0.2f : 1f) * PlayerPrefs.GetFloat("MusicVolume");
     }
 
     public virtual void Quit()
@@ -1005,14 +1006,14 @@ public class LevelController : MonoBehaviour
     public virtual void OnApplicationFocus(bool focusStatus)
     {
         // Losing focus always freezes time and audio. On regaining focus, time resumes only if the
-        // player had not paused, so an open pause menu stays frozen.
+        // player had not paused and the quit prompt is closed, so either stays frozen.
         if (!focusStatus)
         {
             Time.timeScale = 0f;
             AudioListener.pause = true;
             return;
         }
-        if (!gamePaused)
+        if (!gamePaused && !QuitScreen.activeSelf)
         {
             Time.timeScale = 1f;
         }

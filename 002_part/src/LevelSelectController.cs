@@ -460,6 +460,7 @@ public class LevelSelectController : MonoBehaviour
 
 	public         IEnumerator ToPreviousWorld()
     {
+        transitionStarted = true;
         PreOrNext = true;
         StartCoroutine(FadeOut());
         yield return new WaitForSeconds(0.7f);
@@ -468,6 +469,7 @@ public class LevelSelectController : MonoBehaviour
 
 	public         IEnumerator ToNextWorld()
     {
+        transitionStarted = true;
         PreOrNext = false;
         StartCoroutine(FadeOut());
         yield return new WaitForSeconds(0.7f);
@@ -583,8 +585,10 @@ public class LevelSelectController : MonoBehaviour
 
 	public virtual void WholeNewWorld ()
 	{
-		// Checked every frame, so a collider that stays hit starts a new coroutine on each frame
-		// until the scene changes.
+		// Checked every frame; once a world transition has started, a collider that stays hit
+		// starts no other.
+		if (transitionStarted)
+			return;
 		if (PrevCol.Hit == true)
 			StartCoroutine(ToPreviousWorld());
 		else if (NextCol.Hit == true)
@@ -677,7 +681,7 @@ public class LevelSelectController : MonoBehaviour
         
 		QuitScreen.SetActive(false);
 		Sound_BackButton.Play();
-        AudioListener.volume = 1.0f * PlayerPrefs.GetFloat("MusicVolume");
+        AudioListener.volume = (gamePaused ? 0.2f : 1.0f) * PlayerPrefs.GetFloat("MusicVolume");
     }
 
 	public virtual void Quit()
@@ -687,8 +691,8 @@ public class LevelSelectController : MonoBehaviour
 	}
     public virtual void OnApplicationFocus(bool focusStatus)
     {
-        // Freezes time and audio when focus is lost. Regaining focus sets timeScale to 1 even if
-        // the game was paused.
+        // Freezes time and audio when focus is lost. Regaining focus restores time only if no
+        // pause menu, tutorial or quit screen holds it frozen.
         if (!focusStatus)
         {
             Time.timeScale      = 0;
@@ -696,7 +700,8 @@ public class LevelSelectController : MonoBehaviour
         }
         else
         {
-            Time.timeScale      = 1;
+            if (!gamePaused && !QuitScreen.activeSelf)
+                Time.timeScale  = 1;
             AudioListener.pause = false;
         }
     }

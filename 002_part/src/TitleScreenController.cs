@@ -233,9 +233,8 @@ public class TitleScreenController : MonoBehaviour
 		{
 			ExitGame();
 		}
-		// GetButton is true on every frame the button is held, so the sound and GoBack repeat for
-		// as long as it stays down.
-		if (Input.GetButton("Button1") || Input.GetButton("Button2"))
+		// Once a press: holding the button does not step back again on later frames.
+		if (Input.GetButtonDown("Button1") || Input.GetButtonDown("Button2"))
 		{
 			if (PanelManager.CurrentPanel != null && PanelManager.CurrentPanel.name != "Main Panel" && PanelManager.CurrentPanel.name != "Main Panel Console")
 			{

@@ -213,6 +213,9 @@ namespace UnityEngine
 			Host.Record(name + ": animation " + animation);
 			return true;
 		}
+
+		// Plays after the clips already playing end; nothing plays here, so it is only recorded.
+		public void PlayQueued(string animation) { Host.Record(name + ": animation queued " + animation); }
 	}
 
 	public class ParticleEmitter : Component
