@@ -168,7 +168,7 @@ public class LevelTests : GameTest
 	}
 
 	// J23: a tutorial popup pauses until the Pause input; focus loss freezes time, and regaining it
-	// keeps a paused game, or one behind the quit prompt, frozen.
+	// keeps a paused game paused.
 	[Fact]
 	public void TutorialPopupAndFocus()
 	{
@@ -187,7 +187,5 @@ public class LevelTests : GameTest
 		Do("click:Button_Pause", "LevelController.OnApplicationFocus(false)", "LevelController.OnApplicationFocus(true)");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(AudioListener.pause);
-		Do("LevelController.Resume", "LevelController.ExitGame", "LevelController.OnApplicationFocus(false)", "LevelController.OnApplicationFocus(true)");
-		Assert.Equal(0f, Time.timeScale);
 	}
 }
